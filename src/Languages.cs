@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// The language of the spoken item names and phrases. There is one instance, reached through
+/// Instance, which Awake sets. The choice is saved as the int of its SystemLanguage.
+/// </summary>
+public class Languages : MonoBehaviour
+{
+    public static Languages Instance;
+
+    private const string LanguageKey = "Language";
+
+    private SystemLanguage language;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// Takes the saved choice, or the device's language when nothing was saved.
+    /// </summary>
+    public void Init()
+    {
+        language = (SystemLanguage)PlayerPrefs.GetInt(LanguageKey, (int)Application.systemLanguage);
+    }
+
+    /// <summary>
+    /// The SystemLanguage name, e.g. "English"; it names the language's folder under Sounds.
+    /// </summary>
+    public string GetLanguageName()
+    {
+        return language.ToString();
+    }
+
+    /// <summary>
+    /// Sets and saves the language with this SystemLanguage name. An unknown name leaves the
+    /// language as it is.
+    /// </summary>
+    public void SetLanguageByName(string name)
+    {
+        if (!System.Enum.IsDefined(typeof(SystemLanguage), name))
+        {
+            print("Unknown language: " + name);
+            return;
+        }
+
+        language = (SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), name);
+        PlayerPrefs.SetInt(LanguageKey, (int)language);
+    }
+}
