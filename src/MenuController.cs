@@ -115,8 +115,8 @@ public class MenuController : BaseController
         }
         PlaygroundController.Instance.BirdFly();
 
-        // The animator starts only after the one-second fade-in completes.
-        Pumpkin.GetComponent<SpriteRenderer>().DOFade(1, 1).OnComplete(()=> { Pumpkin.GetComponent<Animator>().enabled = true; });
+        // The animator starts and the play button comes in only after the one-second fade-in completes.
+        Pumpkin.GetComponent<SpriteRenderer>().DOFade(1, 1).OnComplete(()=> { Pumpkin.GetComponent<Animator>().enabled = true; ShowPlayBtn(); });
     }
 
     public void InitLangMenu()
