@@ -309,6 +309,8 @@ public partial class PlaygroundController : BaseController
 			Tutorial();
 		}else{
 			TutorialDone = true;
+			GameManager.Instance.LaunchCount++;
+			PlayerPrefs.SetInt("LaunchCount",GameManager.Instance.LaunchCount);
 			// These are the rest positions the tutorial drops the boxes to, so keep both sets of
 			// coordinates in step.
 			BoxFruit.transform.position = new Vector3(-6.07f,1.3f,-0.4f);
@@ -942,6 +944,7 @@ public partial class PlaygroundController : BaseController
 	public void Adder( Vector3 pos, int amount){
 		string resultString;
 		print("===ADDER===");
+		Score += amount;
 		GameObject Adder = Instantiate(ScoreAdder) as GameObject;
 		Adder.transform.position = pos;
 		Adders.Add(Adder);
@@ -1097,16 +1100,17 @@ public partial class PlaygroundController : BaseController
                                 RightCount++;
                                 // Each delivery shows a +10 pop-up at the box.
                                 Adder(box.transform.position, 10);
-                                if (RightCount > NeedRightForLevel)
+                                // Past the goal the item still goes into the box; only the
+                                // basket and the finish check are skipped.
+                                if (RightCount <= NeedRightForLevel)
                                 {
-                                    return;
-                                }
-                                FillBasket();
-                                // Only levels needing more than 5 finish from this point. Level 1
-                                // and the tutorial's 3 do not.
-                                if (NeedRightForLevel - RightCount <= 0 && NeedRightForLevel > 5)
-                                {
-                                    FruitsLeftFinish();
+                                    FillBasket();
+                                    // Only levels needing more than 5 finish from this point.
+                                    // Level 1 and the tutorial's 3 do not.
+                                    if (NeedRightForLevel - RightCount <= 0 && NeedRightForLevel > 5)
+                                    {
+                                        FruitsLeftFinish();
+                                    }
                                 }
 
 
@@ -1234,7 +1238,7 @@ public partial class PlaygroundController : BaseController
 			FadePause.SetActive(true);
 			FadePause.GetComponent<SpriteRenderer>().DOFade(0.5f,timer).SetEase(Ease.InCirc);
 		}else if(!enable){
-			FadePause.GetComponent<SpriteRenderer>().DOFade(0.5f,timer).SetEase(Ease.InCirc).OnComplete(delegate()
+			FadePause.GetComponent<SpriteRenderer>().DOFade(0f,timer).SetEase(Ease.InCirc).OnComplete(delegate()
 			{ 
 				FadePause.SetActive(false);
 			});
