@@ -172,9 +172,8 @@ public class ButtonController : InputBase {
                 PurchaseButton();
                 break;
 
-            // Rate uses the same purchase path as Purchase and NoAds.
             case Button.Rate:
-                PurchaseButton();
+                RateMeDialog.Instance.GoToRate();
                 break;
             case Button.RateNow:
                 RateMeDialog.Instance.RateNow();
