@@ -222,8 +222,7 @@ public class AdmobManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Loading is not reset here, so LoadBanner still skips a new request while isBannerLoading
-    /// stays true.
+    /// Ready is cleared, so the next LoadBanner asks for a new banner.
     /// </summary>
     public void DestroyBanner() {
         isBannerReady = false;
@@ -246,14 +245,15 @@ public class AdmobManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The banner is marked ready but isBannerLoading is left true, so LoadBanner will not request
-    /// another banner.
+    /// The banner is marked ready and no longer loading, so LoadBanner skips a request only while
+    /// it stays ready.
     /// </summary>
     void OnReceiveAd() {
         if (debug) {
             print(GetType().ToString() + " - OnReceiveAd() Fired.");
         }
         isBannerReady = true;
+        isBannerLoading = false;
         if (showIfBannerReady) {
             ShowBanner();
             showIfBannerReady = false;

@@ -42,7 +42,7 @@ public class ManagerGoogle : MonoBehaviour
 
     public void LoadInterstitialAd()
     {
-        AdmobManager.Instance.LoadBanner(false);
+        AdmobManager.Instance.LoadInterstitial(false);
     }
 
     public void ShowFullscreenBanner()
