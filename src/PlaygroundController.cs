@@ -468,8 +468,9 @@ public partial class PlaygroundController : BaseController
 				AudioController.PauseStreams(true);
 				DOTween.PauseAll();
 
-				// DOTween.PauseAll above also pauses tweens on the pause buffer and buttons.
-				// DOPlay resumes these three transforms so the pause panel can still animate.
+				// DOTween.PauseAll above also pauses tweens on the pause buffer, buttons and overlay.
+				// DOPlay resumes these so the pause panel can still animate.
+				FadePause.GetComponent<SpriteRenderer>().DOPlay();
 				PauseBuffer.transform.DOPlay();
 				PauseBtn.transform.DOPlay();
 				PauseBtnPlay.transform.DOPlay();

@@ -1,6 +1,6 @@
 // Stand-in for DOTween: the shortcut extensions that make tweens on Transform (scale, world and
 // local position, rotation as a lerp of eulerAngles), SpriteRenderer (alpha) and UI Image
-// (fillAmount), and DOPlay / DOKill on a Transform's tweens.
+// (fillAmount), DOPlay on a component's tweens and DOKill on a Transform's tweens.
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening.Core;
@@ -66,7 +66,7 @@ namespace DG.Tweening
         }
 
         // Resumes the paused tweens whose target is this transform.
-        public static void DOPlay(this Transform target)
+        public static void DOPlay(this Component target)
         {
             TweenManager.Play(target);
         }
