@@ -79,6 +79,7 @@ namespace UnityEngine
     public static class Resources
     {
         // Only audio is loaded: Resources/PATH.wav beside the program; null where there is none.
+        // The clip is named by its path, so what is heard shows where it came from.
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".wav");
@@ -103,7 +104,7 @@ namespace UnityEngine
                     }
                     else if (chunk == "data")
                     {
-                        return AudioClip.Create(Path.GetFileName(path), size / (channels * bits / 8), channels, frequency, false) as T;
+                        return AudioClip.Create(path, size / (channels * bits / 8), channels, frequency, false) as T;
                     }
                     else
                     {

@@ -26,7 +26,7 @@ namespace UnityEngine
             set { scale = value; }
         }
 
-        internal Vector3 lossyScale
+        public Vector3 lossyScale
         {
             get { return parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale); }
         }
