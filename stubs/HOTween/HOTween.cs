@@ -22,14 +22,12 @@ namespace Holoville.HOTween
 
     public class TweenParms
     {
-        internal string propName;
         internal PlugVector3Path path;
         internal bool relative;
         internal int loops = 1;
 
         public TweenParms Prop(string propName, PlugVector3Path plugin, bool isRelative)
         {
-            this.propName = propName;
             path = plugin;
             relative = isRelative;
             return this;
@@ -127,13 +125,9 @@ namespace Holoville.HOTween
 
         public static Tweener To(object target, float duration, TweenParms parms)
         {
-            Transform transform = target as Transform;
-            if (transform == null || parms.propName != "position" || parms.path == null)
-            {
-                throw new System.ArgumentException("HOTween stand-in: only a Transform's \"position\" along a path is supported");
-            }
+            // Only a Transform's "position" along a path is tweened here.
             EnsureUpdater();
-            Tweener tween = new Tweener(transform, duration, parms);
+            Tweener tween = new Tweener((Transform)target, duration, parms);
             tweens.Add(tween);
             return tween;
         }

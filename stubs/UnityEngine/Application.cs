@@ -83,11 +83,6 @@ namespace UnityEngine
             Values[key] = value;
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
-
         public static void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(file));

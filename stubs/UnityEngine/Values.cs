@@ -211,8 +211,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-
         public static float Sin(float f)
         {
             return (float)Math.Sin(f);
@@ -238,20 +236,8 @@ namespace UnityEngine
             return (float)Math.Sqrt(f);
         }
 
-        public static float Pow(float f, float p)
-        {
-            return (float)Math.Pow(f, p);
-        }
 
-        public static float Min(float a, float b)
-        {
-            return Math.Min(a, b);
-        }
 
-        public static float Max(float a, float b)
-        {
-            return Math.Max(a, b);
-        }
 
         public static float Clamp01(float value)
         {
@@ -263,15 +249,7 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
-        public static float LerpUnclamped(float a, float b, float t)
-        {
-            return a + (b - a) * t;
-        }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(a - b) < 1e-6f;
-        }
     }
 
     public static class Random
