@@ -272,6 +272,8 @@ public static class Scene
 
         // The duck walks along the bottom behind the items; its tap lets the touch through.
         GameObject duckObj = Obj("Duck", pg, -8, -4.5f, 0.5f);
+        // The sprite faces left: x scale -StepScale makes it face the way it walks.
+        duckObj.transform.localScale = new Vector3(-1, 1, 1);
         Spr(duckObj, 1, 0.8f);
         DuckScript duck = duckObj.AddComponent<DuckScript>();
         duck.Feather = Particles("Feather", duckObj, 0, 0.3f, -0.1f);

@@ -18,6 +18,7 @@ public abstract class Play : IDisposable
     protected Play()
     {
         File.Delete(prefs);
+        Engine.UsePlayerPrefsFile(prefs);
         Console.SetOut(output);
     }
 
