@@ -1027,6 +1027,8 @@ public partial class PlaygroundController : BaseController
 			if(RefToMove.type != ItemTypes.bad){
 				PlayItemName(RefToMove.GetFruit().GetComponent<SpriteRenderer>().sprite.name);
                 RefToMove.ClearFromEating();
+                // Picked: no weed may choose it while it is carried.
+                RefToMove.eated = true;
 			}
 			ObjToMove.GetComponent<ItemRef>().toucheble = false;
 			if(ObjToMove.GetComponent<ItemRef>().type == ItemTypes.bad){
