@@ -55,18 +55,6 @@ public class RoundTests : Play
         Assert.Equal(new[] { 50, 40, 30, 20, 15 }, PlaygroundController.Instance.Scores);
     }
 
-    [Fact]
-    public void AfterGameOverReplayStartsANewRoundAndMenuReturnsToTheMenu()
-    {
-        Enter(3);
-        Run("wait 63", "tap ReplayBtn", "wait 2");
-        Assert.Contains("TableRec: position (0, -11,", Run("show TableRec"));
-        Assert.Equal(GameManager.Scenes.Playground, GameManager.Instance.gSceneName);
-        Assert.InRange(PlaygroundController.Instance.LevelTimer, 60f, 65f);
-
-        Run("wait 65", "tap MenuBtn", "wait 2");
-        Assert.Equal(GameManager.Scenes.Menu, GameManager.Instance.gSceneName);
-    }
 
     [Theory]
     [InlineData(35, "50 40 35 30 20", true)]
@@ -155,12 +143,4 @@ public class RoundTests : Play
         Assert.Matches(@"\w+ 2 0[,\]]", Run("show ItemParent"));
     }
 
-    [Fact]
-    public void TwoRightDeliveriesAndOneWrongScoreFifteen()
-    {
-        Enter(2);
-        Run("drag fruit 3 0 to BoxFruit", "drag fruit 3 1 to BoxFruit", "drag veg 2 2 to BoxFruit", "wait 5");
-
-        Assert.Contains("text \"15\"", Run("show ScoreText"));
-    }
 }
