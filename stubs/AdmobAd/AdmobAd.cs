@@ -43,7 +43,7 @@ public class AdmobAd
         AdmobAdAgent.NextFrame(() =>
         {
             interstitialLoaded = true;
-            AdmobAdAgent.Raise(AdmobAdAgent.OnReceiveAdInterstitial);
+            AdmobAdAgent.OnReceiveAdInterstitial?.Invoke();
         });
     }
 
@@ -55,11 +55,11 @@ public class AdmobAd
         }
         interstitialLoaded = false;
         Debug.Log("[ad] interstitial shown");
-        AdmobAdAgent.Raise(AdmobAdAgent.OnPresentScreenInterstitial);
+        AdmobAdAgent.OnPresentScreenInterstitial?.Invoke();
         AdmobAdAgent.NextFrame(() =>
         {
             Debug.Log("[ad] interstitial closed");
-            AdmobAdAgent.Raise(AdmobAdAgent.OnDismissScreenInterstitial);
+            AdmobAdAgent.OnDismissScreenInterstitial?.Invoke();
         });
     }
 
@@ -79,7 +79,7 @@ public class AdmobAd
         AdmobAdAgent.NextFrame(() =>
         {
             bannerLoaded = true;
-            AdmobAdAgent.Raise(AdmobAdAgent.OnReceiveAd);
+            AdmobAdAgent.OnReceiveAd?.Invoke();
         });
     }
 
@@ -93,14 +93,14 @@ public class AdmobAd
         if (bannerLoaded)
         {
             Debug.Log("[ad] banner shown");
-            AdmobAdAgent.Raise(AdmobAdAgent.OnAdShown);
+            AdmobAdAgent.OnAdShown?.Invoke();
         }
     }
 
     public void HideBannerAd()
     {
         Debug.Log("[ad] banner hidden");
-        AdmobAdAgent.Raise(AdmobAdAgent.OnAdHidden);
+        AdmobAdAgent.OnAdHidden?.Invoke();
     }
 
     public void RefreshBannerAd()
@@ -168,14 +168,6 @@ public class AdmobAdAgent : MonoBehaviour
         if (onRetained != null)
         {
             onRetained();
-        }
-    }
-
-    internal static void Raise(Action handlers)
-    {
-        if (handlers != null)
-        {
-            handlers();
         }
     }
 

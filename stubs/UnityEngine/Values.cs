@@ -31,20 +31,12 @@ namespace UnityEngine
             return new Vector2(v.x, v.y);
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
 
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);
         }
 
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
 
         public override string ToString()
         {
@@ -139,10 +131,6 @@ namespace UnityEngine
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
-            return a + (b - a) * t;
-        }
 
         public override string ToString()
         {
