@@ -12,17 +12,22 @@ public class Languages : MonoBehaviour
 
     private SystemLanguage language;
 
+    // The languages the game has sounds and a table button for.
+    private static readonly SystemLanguage[] Offered = { SystemLanguage.English, SystemLanguage.Russian, SystemLanguage.German, SystemLanguage.French, SystemLanguage.Spanish };
+
     void Awake()
     {
         Instance = this;
     }
 
     /// <summary>
-    /// Takes the saved choice, or the device's language when nothing was saved.
+    /// Takes the saved choice, or the device's language when nothing was saved; a device language
+    /// the game has no sounds for starts in English.
     /// </summary>
     public void Init()
     {
-        language = (SystemLanguage)PlayerPrefs.GetInt(LanguageKey, (int)Application.systemLanguage);
+        SystemLanguage device = System.Array.IndexOf(Offered, Application.systemLanguage) >= 0 ? Application.systemLanguage : SystemLanguage.English;
+        language = (SystemLanguage)PlayerPrefs.GetInt(LanguageKey, (int)device);
     }
 
     /// <summary>

@@ -47,6 +47,21 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void ADeviceInALanguageWithoutSoundsPlaysWithEnglishNamesAndAnOfferedOneInItsOwn()
+    {
+        Save("LaunchCount", 3);
+        Start(SystemLanguage.Japanese);
+        Run("wait 5");
+        Assert.Equal("English", Sprite("English"));
+        string fruit = PlaygroundTests.Item(Run("tap PlayBtn", "wait 4", "show ItemParent"), "fruit");
+        Assert.Contains("[sound] Sounds/English/Fruits/", Run("drag " + fruit + " to BoxFruit", "wait 1"));
+
+        Start(SystemLanguage.Spanish);
+        Run("wait 1");
+        Assert.Equal("Spanish", Languages.Instance.GetLanguageName());
+    }
+
+    [Fact]
     public void SoundAndMusicSwitchesShowTheirStateSilenceClicksAndMusicAndAreKeptAfterARestart()
     {
         Start();
