@@ -1108,9 +1108,9 @@ public partial class PlaygroundController : BaseController
                                 if (RightCount <= NeedRightForLevel)
                                 {
                                     FillBasket();
-                                    // Only levels needing more than 5 finish from this point.
-                                    // Level 1 and the tutorial's 3 do not.
-                                    if (NeedRightForLevel - RightCount <= 0 && NeedRightForLevel > 5)
+                                    // Every level finishes here at its goal; the tutorial's 3
+                                    // ends through Process.
+                                    if (NeedRightForLevel - RightCount <= 0 && NeedRightForLevel > 3)
                                     {
                                         FruitsLeftFinish();
                                     }

@@ -24,15 +24,17 @@ public class RoundTests : Play
     }
 
     [Fact]
-    public void OnMediumTheTenthDeliveryEndsTheLevelAndFinishStartsTheNextWithGoalThirteen()
+    public void OnEasyTheFifthDeliveryEndsTheLevelAndFinishStartsTheNextWithGoalEight()
     {
-        Enter(2);
-        PlaygroundController.Instance.RightCount = 9;
-        Run("drag fruit 3 0 to BoxFruit", "wait 4");
+        Enter(1);
+        PlaygroundController.Instance.RightCount = 4;
+        string fruit = PlaygroundTests.Item(Run("show ItemParent"), "fruit");
+        Run("drag " + fruit + " to BoxFruit", "wait 4");
 
         Assert.Contains("WellDoneNew: position (1, 0.5, -2.5) scale (1, 1, 1)", Run("show WellDoneNew"));
+        Assert.Contains("text \"0\"", Run("show FruitsLeft"));
         Assert.Contains("WellDoneNew: not on screen", Run("tap Finish", "wait 2", "show WellDoneNew"));
-        Assert.Contains("text \"13\"", Run("show FruitsLeft"));
+        Assert.Contains("text \"8\"", Run("show FruitsLeft"));
     }
 
     [Fact]
