@@ -1297,6 +1297,7 @@ public partial class PlaygroundController : BaseController
 		// per round.
 		TableOnScreen = true;
 		DOTween.PauseAll();
+		FadePause.GetComponent<SpriteRenderer>().DOPlay();
 		CurrentScore = Score;
 		for(int i = 0; i<Scores.Count-1;i++){
 			// Only the first Scores.Count - 1 entries are compared. Example: with saved scores 50,

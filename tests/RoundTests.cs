@@ -44,8 +44,9 @@ public class RoundTests : Play
         Run("drag fruit 3 0 to BoxFruit", "drag fruit 3 1 to BoxFruit", "wait 50");
         Assert.Contains("TableRec: position (0, -11,", Run("show TableRec"));
 
-        string table = Run("wait 15", "show TableRec", "show CurScore", "show HighScore4", "show HighScore5", "show HighscoreLabel");
+        string table = Run("wait 15", "show TableRec", "show CurScore", "show HighScore4", "show HighScore5", "show HighscoreLabel", "show FadePause");
         Assert.Contains("TableRec: position (0, 0,", table);
+        Assert.Contains("sprite FadePause alpha 0.5", table);
         Assert.Contains("CurScore: position (0, 2.2, -3.6) scale (1, 1, 1) text \"20\"", table);
         Assert.Contains("HighScore4: position (0, -0.9, -3.6) scale (1, 1, 1) text \"20\"", table);
         Assert.Contains("HighScore5: position (0, -1.6, -3.6) scale (1, 1, 1) text \"15\"", table);
