@@ -50,7 +50,7 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        internal static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "garden-sorting", "prefs.txt");
+        internal static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "garden-sorting", "prefs.txt");
         internal static Dictionary<string, int> values;
 
         static Dictionary<string, int> Values
