@@ -150,10 +150,9 @@ public static class Program
     static bool Find(string name, out Vector2 point)
     {
         point = new Vector2(0, 0);
-        GameObject obj = name.Length > 0 ? GameObject.Find(name) : null;
+        GameObject obj = OnScreen(name);
         if (obj == null)
         {
-            Console.Out.WriteLine(name + ": not on screen");
             return false;
         }
         Vector3 centre = obj.transform.position;
@@ -168,12 +167,22 @@ public static class Program
         return true;
     }
 
-    static void Show(string name)
+    /// <summary>The active object of this name, or null after printing that it is not on screen.</summary>
+    static GameObject OnScreen(string name)
     {
         GameObject obj = name.Length > 0 ? GameObject.Find(name) : null;
         if (obj == null)
         {
             Console.Out.WriteLine(name + ": not on screen");
+        }
+        return obj;
+    }
+
+    static void Show(string name)
+    {
+        GameObject obj = OnScreen(name);
+        if (obj == null)
+        {
             return;
         }
         string line = name + ": position " + V(obj.transform.position) + " scale " + V(obj.transform.localScale);

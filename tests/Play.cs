@@ -36,11 +36,20 @@ public abstract class Play : IDisposable
     /// <summary>Runs the commands and returns what they printed.</summary>
     protected string Run(params string[] commands)
     {
-        int from = output.GetStringBuilder().Length;
-        foreach (string command in commands)
+        return Printed(() =>
         {
-            Program.Run(command);
-        }
+            foreach (string command in commands)
+            {
+                Program.Run(command);
+            }
+        });
+    }
+
+    /// <summary>What the call printed.</summary>
+    protected string Printed(Action call)
+    {
+        int from = output.GetStringBuilder().Length;
+        call();
         return output.ToString().Substring(from);
     }
 

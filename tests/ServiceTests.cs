@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,17 +13,6 @@ public class ServiceTests : Play
             Save(key, value);
         }
         Start();
-    }
-
-    /// <summary>What a direct call prints (Run returns only what commands print).</summary>
-    static string Printed(Action call)
-    {
-        TextWriter play = Console.Out;
-        StringWriter printed = new StringWriter();
-        Console.SetOut(printed);
-        call();
-        Console.SetOut(play);
-        return printed.ToString();
     }
 
     [Fact]

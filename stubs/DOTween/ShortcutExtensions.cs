@@ -65,7 +65,7 @@ namespace DG.Tweening
             return FloatTween(target, duration, () => target.fillAmount, value => target.fillAmount = value, endValue);
         }
 
-        // Resumes the paused tweens whose target is this transform.
+        // Resumes the paused tweens whose target is this component.
         public static void DOPlay(this Component target)
         {
             TweenManager.Play(target);
