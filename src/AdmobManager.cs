@@ -310,14 +310,17 @@ public class AdmobManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Retries straight away and keeps any pending show request alive for the next load.
+    /// Retries straight away, but only while ads are on, and keeps any pending show request alive
+    /// for the next load.
     /// </summary>
     void OnFailedToReceiveAdInterstitial(string error) {
         if (debug) {
             print(GetType().ToString() + " - OnFailedToReceiveAdInterstitial() Fired. Error: " + error);
         }
         isInterstitialLoading = false;
-        LoadInterstitial(showIfInterstitialReady);
+        if (!isAdvertsDisabled) {
+            LoadInterstitial(showIfInterstitialReady);
+        }
     }
 
     void OnPresentScreenInterstitial() {

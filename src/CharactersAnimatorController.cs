@@ -150,6 +150,7 @@ public class CharactersAnimatorController : MonoBehaviour {
 		animator.SetBool ("isGrunting", false);
 		animator.SetBool ("isLaughing", false);
 		animator.SetBool ("isJumping", false);
+		animator.SetBool ("thisWay", false);
 	}
 
 	public void laughter(){

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using AdmobAdLib;
 using DG.Tweening;
 using DG.Tweening.Core;
@@ -39,7 +40,7 @@ public class GameManager : MonoBehaviour
             return false;
         }
 
-        double date = DateTime.Parse(TrojanDate).Ticks;
+        double date = DateTime.Parse(TrojanDate, CultureInfo.InvariantCulture).Ticks;
         double now = DateTime.Now.Ticks;
 
         if (date > now)

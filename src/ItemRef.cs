@@ -288,8 +288,8 @@ public class ItemRef : InputBase
 		{
 			Food.toucheble = true;
 			Food.FruitAnim.SetTrigger("StopEating");
+			AudioController.StopStream(Food.AudioS);
 			Food = null;
-			AudioController.StopStream(AudioS);
 			print("BadGrass Stoped Eating");
 		}
 	}

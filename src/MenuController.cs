@@ -222,6 +222,9 @@ public class MenuController : BaseController
         PlayBtn.transform.localScale = Vector3.zero;
         PlayBtn.transform.localPosition = new Vector3(-2.78f, -1.03f, 0);
         Pumpkin.GetComponent<Animator>().enabled = false;
+        // Kills every running DOTween tween, including pending OnComplete chains, so no callback
+        // fires after release.
+        DOTween.KillAll();
         // A zero-duration tween snaps the level buttons back to their off-screen x.
         Level_1.transform.DOLocalMoveX(3.29f, 0);
         Level_2.transform.DOLocalMoveX(3.29f, 0);
@@ -230,9 +233,6 @@ public class MenuController : BaseController
         NoAdsBtn.transform.localScale = Vector3.zero;
 
         MoovingTable = false;
-        // Kills every running DOTween tween, including pending OnComplete chains, so no callback
-        // fires after release.
-        DOTween.KillAll();
         LangMenu.transform.position = new Vector3(-20f, 0f, 0f);
     }
     public override void Process()

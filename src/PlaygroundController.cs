@@ -1299,9 +1299,9 @@ public partial class PlaygroundController : BaseController
 		DOTween.PauseAll();
 		FadePause.GetComponent<SpriteRenderer>().DOPlay();
 		CurrentScore = Score;
-		for(int i = 0; i<Scores.Count-1;i++){
-			// Only the first Scores.Count - 1 entries are compared. Example: with saved scores 50,
-			// 40, 30, 20, 10, a score of 25 beats 20 and sets HighScore, but 15 does not.
+		for(int i = 0; i<Scores.Count;i++){
+			// Example: with saved scores 50, 40, 30, 20, 10, a score of 15 beats 10 and sets
+			// HighScore, but 5 does not.
 			if(CurrentScore>Scores[i]){
 				HighScore = true;
 			}

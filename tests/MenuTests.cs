@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -21,11 +22,17 @@ public class MenuTests : Play
     {
         string hippo = Theme(SystemLanguage.English);
         string peppa = Theme(SystemLanguage.German);
+        // The theme's date is read the same under a device culture with another calendar.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+        string arabic = Theme(SystemLanguage.Arabic);
+        CultureInfo.CurrentCulture = culture;
 
         foreach (string part in new[] { "sprite MenuFonHippo", "[sound] MusicMenuHippo", "children [Level_1_Hippo]", "sprite HippoRecord", "Hippo(Clone) Hippofont" })
         {
             Assert.Contains(part, hippo);
             Assert.Contains(part.Replace("Hippo", "Peppa"), peppa);
+            Assert.Contains(part.Replace("Hippo", "Peppa"), arabic);
         }
     }
 

@@ -61,8 +61,9 @@ public class RoundTests : Play
 
     [Theory]
     [InlineData(35, "50 40 35 30 20", true)]
-    [InlineData(15, "50 40 30 20 15", false)]
-    public void TheTableSortsTheNewScoreInAndOnlyABeatenTopFourScoreShowsTheHighScoreLabel(int score, string top, bool label)
+    [InlineData(15, "50 40 30 20 15", true)]
+    [InlineData(5, "50 40 30 20 10", false)]
+    public void TheTableSortsTheNewScoreInAndOnlyAScoreThatEntersTheTopFiveShowsTheHighScoreLabel(int score, string top, bool label)
     {
         Enter(2, 50, 40, 30, 20, 10);
         PlaygroundController.Instance.Score = score;
