@@ -238,7 +238,7 @@ public class ButtonController : InputBase {
 	/// </summary>
 	public override bool OnTouchDown (Vector2 point) {
 		focus = true;
-		InputManager.Instance.SetFocus(GetComponent<InputBase>());
+		InputManager.Instance.SetFocus(this);
 		ButtonDown();
 		return true;
 	}
@@ -246,7 +246,7 @@ public class ButtonController : InputBase {
 	public override bool OnTouchUp (Vector2 point) {
 		if (focus) {
 			focus = false;
-			InputManager.Instance.RemoveFocus(GetComponent<InputBase>());
+			InputManager.Instance.RemoveFocus(this);
 			ButtonUp();
             if (gameObject.GetComponent<Collider2D>().OverlapPoint(point)) {
 				OnButtonPress();

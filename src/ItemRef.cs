@@ -169,17 +169,16 @@ public class ItemRef : InputBase
 
 	public void CreateCopy()
 	{
-		GameObject obj = Instantiate(PlaygroundController.Instance.CopyPref) as GameObject;
+		GameObject copy = Instantiate(PlaygroundController.Instance.CopyPref) as GameObject;
 
-        obj.name = gameObject.name + " Copy";
+        copy.name = gameObject.name + " Copy";
 
-        Vector3 pos = this.gameObject.GetComponent<ItemRef>().Fruit.transform.position;
-        obj.transform.position =  pos;
+        copy.transform.position = Fruit.transform.position;
 
-        obj.GetComponent<CopyRef>().Type = type;
-        obj.GetComponent<CopyRef>().Init(this.gameObject.GetComponent<ItemRef>().Image);
+        copy.GetComponent<CopyRef>().Type = type;
+        copy.GetComponent<CopyRef>().Init(Image);
 
-		PlaygroundController.Instance.SetMovingPair(this.gameObject,obj);
+		PlaygroundController.Instance.SetMovingPair(gameObject,copy);
 
     }
 
@@ -192,7 +191,7 @@ public class ItemRef : InputBase
 			PlaygroundController.Instance.BadGrassOnScreenCount--; 
 		}
 		PlaygroundController.Instance.SetPositionFree(IndexI,IndexJ);
-		PlaygroundController.Instance.ItemReferenceOnScreen.Remove(gameObject.GetComponent<ItemRef>());
+		PlaygroundController.Instance.ItemReferenceOnScreen.Remove(this);
 		PlaygroundController.Instance.ItemsOnScreen.Remove(gameObject);
 		Destroy(gameObject);
 	}

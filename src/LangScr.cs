@@ -19,7 +19,7 @@ public class LangScr : InputBase
 		{
 			// The clean sprite's name is used as the language name, so it must match a known
 			// language.
-			string langName =  gameObject.GetComponent<LangScr>().CleanSprite.name;
+			string langName = CleanSprite.name;
 
 			LanguageAudio.Instance.ReleaseLanguageSounds();
 

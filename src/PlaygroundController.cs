@@ -1030,11 +1030,11 @@ public partial class PlaygroundController : BaseController
                 // Picked: no weed may choose it while it is carried.
                 RefToMove.eated = true;
 			}
-			ObjToMove.GetComponent<ItemRef>().toucheble = false;
-			if(ObjToMove.GetComponent<ItemRef>().type == ItemTypes.bad){
-				ObjToMove.GetComponent<ItemRef>().GrassAnim.SetTrigger("PickedUp");
-				ObjToMove.GetComponent<ItemRef>().pickedUp = true;
-				ObjToMove.GetComponent<ItemRef>().StopEating();
+			RefToMove.toucheble = false;
+			if(RefToMove.type == ItemTypes.bad){
+				RefToMove.GrassAnim.SetTrigger("PickedUp");
+				RefToMove.pickedUp = true;
+				RefToMove.StopEating();
 			}
 			float allTime = 2f;
 			GameObject Peppa  = ActivatePeppa(ObjToMove.transform.position);
@@ -1043,9 +1043,7 @@ public partial class PlaygroundController : BaseController
 			pos.z = Peppa.transform.position.z - 0.1f;
 			ObjToMove.transform.position = pos;
 			float ItemPositionX=1f;
-			float k = 2;
             float distance = Vector3.Distance(box.transform.position, Peppa.transform.position);
-			float boxSizeY = box.GetComponent<SpriteRenderer>().bounds.size.y;
             float distance_obj = Vector3.Distance(ObjToMove.transform.position, Peppa.transform.position);
             float distance_box = Vector3.Distance(box.transform.position, ObjToMove.transform.position);
 			// Walk durations scale with distance so the carrier moves at a steady pace, with
