@@ -65,7 +65,7 @@ public class BoxRef : InputBase {
 		}
 		return false;
 	}
-	void u()
+	void RemoveArrow()
 	{
 		GetComponent<Animator>().SetBool("Blinck", false);
 		transform.FindChild("Arrow").gameObject.SetActive(false);

@@ -12,16 +12,16 @@ public class CharactersAnimatorController : MonoBehaviour {
 	public AudioClip gruntingAudioclip;
 	public AudioClip thisWayAudioclip;
 
+	/// <summary>
+	/// Values are set explicitly so serialized scene values stay the same if members are
+	/// reordered.
+	/// </summary>
 	public enum Character {
 		Peppa = 0,
 		Dad = 1,
 		George = 2,
 		Mom = 3,
 		Cashier = 4,
-		/// <summary>
-		/// Values are set explicitly so serialized scene values stay the same if members are
-		/// reordered.
-		/// </summary>
 		CgeckOut = 5
 
 

@@ -801,11 +801,10 @@ public partial class PlaygroundController : BaseController
 		for(int i = 0;i<VerticalItemCount;i++){
 			for (int j = 0; j <HorizontalItemCount ; j++){
 				if(Ocupation[i,j] == true){
-					Index iond;
-					iond = new Index();
-					iond.i = i;
-					iond.j = j;
-					positions.Add(iond);
+					Index index = new Index();
+					index.i = i;
+					index.j = j;
+					positions.Add(index);
 				}
 			}
 		}
@@ -958,7 +957,7 @@ public partial class PlaygroundController : BaseController
 		}else{
 			resultString = "- " + Mathf.Abs(amount);
 		}
-		AdderText.text = (resultString);
+		AdderText.text = resultString;
 		Adder.transform.DOScale(new Vector3(120,120,100),0.4f).SetEase(Ease.OutBounce).OnComplete(delegate()
 		{ 
 
@@ -1442,9 +1441,9 @@ public partial class PlaygroundController : BaseController
 		// The fill is the fraction of the target reached, e.g. 3 of 10 gives 0.3.
 		// NeedRightForLevel must be non-zero, since float division by zero gives NaN or infinity
 		// rather than throwing.
-		float fake = (float)RightCount / (float)NeedRightForLevel;
-		print("BASKET Fill = " + fake + " Right " + RightCount + " Need=" + NeedRightForLevel );
-		Basket.DOFillAmount(fake,0.2f);
+		float fill = (float)RightCount / NeedRightForLevel;
+		print("BASKET Fill = " + fill + " Right " + RightCount + " Need=" + NeedRightForLevel );
+		Basket.DOFillAmount(fill,0.2f);
 		print(Basket.fillAmount);
 	}
 	public override void Process()
